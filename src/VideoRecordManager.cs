@@ -158,10 +158,12 @@ public class VideoRecordManager: NullableSingletonMonoBehaviour<VideoRecordManag
 			Destroy(videoRecordStatusDialogScreen.gameObject);
 		}
 	}
-	private void Awake()
+	protected override void OnAwake()
 	{
+		base.OnAwake();
 		// The settings object must exist before Start or any caller reads it. Callbacks are hooked
-		// here so none arrive before they are registered.
+		// here so none arrive before they are registered. OnAwake, since an Awake of its own would
+		// hide the singleton's and leave Instance null.
 		CurrentVideoSettings = new VideoSettings();
 		RegisterCallbacks();
 	}
@@ -193,8 +195,9 @@ public class VideoRecordManager: NullableSingletonMonoBehaviour<VideoRecordManag
 		// アップロード完了
 		Kamcord.videoFinishedUploading += new Kamcord.VideoFinishedUploading(cbVideoFinishedUploading);
 	}
-	void OnDestroy()
+	protected override void OnDestroySingleton()
 	{
+		base.OnDestroySingleton();
 		// The Kamcord events are static, so a destroyed instance would keep receiving them unless
 		// unsubscribed. Removing with new delegates works because delegates compare equal by
 		// target and method.

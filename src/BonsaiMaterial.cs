@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// ボーサイのパーツの目印
+/// </summary>
+public class BonsaiMaterial : MonoBehaviour
+{
+}
