@@ -137,13 +137,8 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void SlashingCountsStrokesShowsDigitsAndEndsInPerfectSlash()
 	{
-		RoundScene r = Round();
-		Run(2);
-		MultiFreeCutBonsai bonsai = Bonsai(r)[0];
-		r.Timer.StopTime(true);
-		bonsai.transform.position = new Vector3(0, 0, 0.01f);
+		MultiFreeCutBonsai bonsai = HeldBonsai();
 		Receiver receiver = bonsai.gameObject.AddComponent<Receiver>();
-		Engine.SetField(bonsai, "SlashCount", 29);
 		Swipe(bonsai.transform.position, 2);
 		Assert.True(bonsai.transform.FindChild("RemainHit").gameObject.activeSelf);
 		Assert.Equal("2", Digit(bonsai, "TenHit"));
@@ -158,6 +153,18 @@ public class RoundTests : SceneTest
 		Assert.False(bonsai.enabled);
 	}
 
+	/// <summary>The round's first bonsai held at the centre by a stopped clock, 29 strokes to cut.</summary>
+	static MultiFreeCutBonsai HeldBonsai()
+	{
+		RoundScene r = Round();
+		Run(2);
+		MultiFreeCutBonsai bonsai = Bonsai(r)[0];
+		r.Timer.StopTime(true);
+		bonsai.transform.position = new Vector3(0, 0, 0.01f);
+		Engine.SetField(bonsai, "SlashCount", 29);
+		return bonsai;
+	}
+
 	static string Digit(MultiFreeCutBonsai bonsai, string name)
 	{
 		return bonsai.transform.FindChild("RemainHit").FindChild(name).GetComponent<SpriteRenderer>().sprite.name;
@@ -166,12 +173,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void StrokesWithinSixHundredthsOfASecondOrWithoutReversalDoNotCount()
 	{
-		RoundScene r = Round();
-		Run(2);
-		MultiFreeCutBonsai bonsai = Bonsai(r)[0];
-		r.Timer.StopTime(true);
-		bonsai.transform.position = new Vector3(0, 0, 0.01f);
-		Engine.SetField(bonsai, "SlashCount", 29);
+		MultiFreeCutBonsai bonsai = HeldBonsai();
 		Vector3 s = new Vector3(320, 568);
 		Engine.Pointer(s, false);
 		Run(1);

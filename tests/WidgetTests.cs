@@ -10,6 +10,8 @@ public class WidgetTests : SceneTest
 {
 	static string Active(params GameObject[] frames) { return string.Join(",", frames.Where(f => f.activeSelf).Select(f => f.name)); }
 
+	static GameObject[] Frames(GameObject parent) { return new[] { Child(parent, "a"), Child(parent, "b"), Child(parent, "c") }; }
+
 	[Fact]
 	public void ButtonSwapsSpritesAndLabelColourOnPress()
 	{
@@ -75,7 +77,7 @@ public class WidgetTests : SceneTest
 	public void FrameShowsOneFrameByNumOrLabel()
 	{
 		XIUIFrame frame = Make<XIUIFrame>();
-		GameObject[] f = { Child(frame.gameObject, "a"), Child(frame.gameObject, "b"), Child(frame.gameObject, "c") };
+		GameObject[] f = Frames(frame.gameObject);
 		frame.FrameKeys = f.ToList();
 		frame.Num = 1;
 		Assert.Equal("b", Active(f));
@@ -93,7 +95,7 @@ public class WidgetTests : SceneTest
 	public void ImageGaugeShowsTheFirstNumFrames()
 	{
 		XIUIImageGauge gauge = Make<XIUIImageGauge>();
-		GameObject[] f = { Child(gauge.gameObject, "a"), Child(gauge.gameObject, "b"), Child(gauge.gameObject, "c") };
+		GameObject[] f = Frames(gauge.gameObject);
 		gauge.FrameKeys = f.ToList();
 		gauge.Num = 2;
 		Assert.Equal("a,b", Active(f));

@@ -62,7 +62,7 @@ public static class NGUITools
 	}
 }
 
-public class UICamera : MonoBehaviour
+public static class UICamera
 {
 	/// <summary>(host) The object under the pointer.</summary>
 	public static GameObject hoveredObject;

@@ -90,7 +90,7 @@ namespace UnityEngine
 	{
 		public static readonly List<string> Calls = new List<string>();
 		readonly string javaName;
-		public AndroidJavaObject(string name) { javaName = name; }
+		internal AndroidJavaObject(string name) { javaName = name; }
 		public override string ToString() { return javaName; }
 	}
 

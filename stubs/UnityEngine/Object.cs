@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return id; }
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -45,8 +44,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 			Engine.Attach(this, new Transform());
 		}
-
-		public GameObject() : this("New Game Object") { }
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
