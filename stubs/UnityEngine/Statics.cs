@@ -89,7 +89,7 @@ namespace UnityEngine
 	/// <summary>Keeps the values in memory; Save writes them all to PlayerPrefs.txt in the working directory, read back by the next run.</summary>
 	public static class PlayerPrefs
 	{
-		const string File_ = "PlayerPrefs.txt";
+		const string FileName = "PlayerPrefs.txt";
 		static Dictionary<string, object> values;
 
 		static Dictionary<string, object> Values
@@ -98,8 +98,8 @@ namespace UnityEngine
 			{
 				if (values != null) return values;
 				values = new Dictionary<string, object>();
-				if (!File.Exists(File_)) return values;
-				foreach (string line in File.ReadAllLines(File_))
+				if (!File.Exists(FileName)) return values;
+				foreach (string line in File.ReadAllLines(FileName))
 				{
 					string[] part = line.Split('\t');
 					string text = Uri.UnescapeDataString(part[2]);
@@ -125,7 +125,7 @@ namespace UnityEngine
 				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
 				lines.Add(Uri.EscapeDataString(pair.Key) + "\t" + type + "\t" + Uri.EscapeDataString(Convert.ToString(pair.Value, CultureInfo.InvariantCulture)));
 			}
-			File.WriteAllLines(File_, lines);
+			File.WriteAllLines(FileName, lines);
 		}
 
 		/// <summary>(host) Forgets what is in memory, so the next read starts from the saved file, as a new run does.</summary>
