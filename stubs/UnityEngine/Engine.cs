@@ -275,12 +275,8 @@ namespace UnityEngine
 			map[source.transform] = copy.transform;
 			copy.transform.localScale = source.transform.localScale;
 			copy.transform.rotation = source.transform.rotation;
-			copy.transform.localPosition = source.transform.position;
-			if (parent != null)
-			{
-				copy.transform.parent = parent;
-				copy.transform.localPosition = source.transform.localPosition;
-			}
+			if (parent != null) copy.transform.parent = parent;
+			copy.transform.localPosition = parent == null ? source.transform.position : source.transform.localPosition;
 			foreach (Component c in source.components)
 			{
 				if (c is Transform) continue;
