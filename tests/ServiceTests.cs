@@ -227,11 +227,12 @@ public class ServiceTests : SceneTest
 	[Fact]
 	public void BackViewSitsAHundredBelowAndForceInteractiveCoversTheScreen()
 	{
-		ViewContainer a = Views().AddChild(ViewPrefab());
+		GameObject prefab = ViewPrefab();
+		prefab.AddComponent<UIPanel>();
+		ViewContainer a = Views().AddChild(prefab);
 		ViewContainer back = a.AddBackView("TouchDisablePanel");
-		UIWidget backWidget = back.gameObject.AddComponent<UIWidget>();
-		ViewManager.Instance.Sort();
-		Assert.Equal(900, backWidget.depth);
+		Assert.Equal(900, back.GetComponent<UIPanel>().depth);
+		Assert.Equal(-0.01f, back.transform.position.z, 4);
 		Assert.DoesNotContain(back, a.childen);
 		a.RemoveBackView();
 		Run(1);

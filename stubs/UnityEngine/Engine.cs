@@ -152,7 +152,7 @@ namespace UnityEngine
 				b.awoken = true;
 				if (b is MonoBehaviour) Call(b, "Awake", null);
 			}
-			if (b.enabled && !b.destroyed) SetLive(b, true);
+			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) SetLive(b, true);
 		}
 
 		internal static void SetLive(Behaviour b, bool live)

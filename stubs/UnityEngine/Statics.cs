@@ -21,7 +21,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();
-		/// <summary>Both ends included.</summary>
+		/// <summary>The maximum excluded.</summary>
 		public static float Range(float min, float max) { return min + (float)(random.NextDouble() * (max - min)); }
 		/// <summary>The maximum excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
@@ -70,7 +70,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads the Resources folder copied next to the game: a .png is a Sprite, a .prefab an empty asset object.</summary>
+	/// <summary>
+	/// Reads the Resources folder copied next to the game: a .png is a Sprite, a .prefab an asset object
+	/// holding a component of each type that an "m_Script:" line names.
+	/// </summary>
 	public static class Resources
 	{
 		public static Object Load(string path)
@@ -80,6 +83,17 @@ namespace UnityEngine
 			if (!File.Exists(file + ".prefab")) return null;
 			GameObject asset = new GameObject(path);
 			asset.active = false;
+			foreach (string line in File.ReadAllLines(file + ".prefab"))
+			{
+				string typeName = line.Trim();
+				if (!typeName.StartsWith("m_Script: ")) continue;
+				typeName = typeName.Substring("m_Script: ".Length);
+				foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type type = assembly.GetType(typeName);
+					if (type != null) { Engine.Attach(asset, (Component)Activator.CreateInstance(type, true)); break; }
+				}
+			}
 			return asset;
 		}
 
