@@ -32,9 +32,10 @@ public class GamefeatManager{
 		int w = Mathf.FloorToInt(180.0f * per);
 
 		int m = Mathf.FloorToInt(20.0f * per);
-		// At width 640, n = 5 and margin = 5. Offsets are 5, 118 … 457.
+		// The spare width is shared among the n + 1 gaps. At width 640, n = 5 and margin = 16.
+		// Offsets are 16, 140 … 512.
 		int n = Mathf.FloorToInt((float)Screen.width/w);
-		int margin = Mathf.FloorToInt((float)Screen.width/w * n / n);
+		int margin = Mathf.FloorToInt((float)(Screen.width - w * n) / (n + 1));
 		
 		for (int i = 0; i < n; i++) {
 

@@ -151,7 +151,7 @@ public class MultiFreeCutBonsai : MonoBehaviour {
 
 		// Reaching SlashCount sends PefectSlash and disables further counting.
 		if (count >= SlashCount) {
-			RemainHit.gameObject.SetActive(false);
+			if (RemainHit != null) RemainHit.gameObject.SetActive(false);
 			gameObject.SendMessage("PefectSlash",BonSaiGame.Instance.SlashDirection);
 			enabled = false;
 		} else {

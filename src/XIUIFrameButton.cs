@@ -104,8 +104,9 @@ public class XIUIFrameButton : MonoBehaviour {
 	/// </summary>
 	void ChangeFrame(GameObject visible_frame){
 		// Exactly the given frame ends active. Passing a frame not in the list hides all of them.
+		// Frames left unassigned are skipped.
 		foreach(var go in visibleList){
-			go.SetActive(go == visible_frame);
+			if(go != null) go.SetActive(go == visible_frame);
 		}
 	}
 }

@@ -26,7 +26,8 @@ public class XIUIVisible : XIUIData
 		set
 		{
 			acive = value;
-			Target.SetActive(value);
+			// Before Awake Target may be unset; Awake applies acive then.
+			if(Target != null) Target.SetActive(value);
 		}
 	}
 }

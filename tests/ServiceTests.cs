@@ -253,7 +253,7 @@ public class ServiceTests : SceneTest
 		List<string> calls = AndroidJavaObject.Calls;
 		Assert.EndsWith("activateGF(com.unity3d.player.UnityPlayer.currentActivity, False, True, False)", calls[0]);
 		Assert.EndsWith("initIconAd(com.unity3d.player.UnityPlayer.currentActivity)", calls[1]);
-		Assert.Equal(new[] { "5", "118", "231", "344", "457" },
+		Assert.Equal(new[] { "16", "140", "264", "388", "512" },
 			calls.Where(c => c.Contains(".setIconAd(") && c.Contains(", 108, 108, ") && c.EndsWith(", 1016)")).Select(c => c.Split(", ")[3]));
 		Assert.EndsWith("loadIconAd(com.unity3d.player.UnityPlayer.currentActivity)", calls.Last());
 		Assert.Equal(8, calls.Count);

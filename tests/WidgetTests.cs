@@ -71,6 +71,15 @@ public class WidgetTests : SceneTest
 		button.IsEnabled = false;
 		go.SendMessage("OnHover", true);
 		Assert.Equal("Disabled", Active(f));
+
+		// A frame left unassigned is skipped and the others still switch.
+		GameObject partial = Obj();
+		partial.AddComponent<BoxCollider>();
+		GameObject[] g = { Child(partial, "Hover"), Child(partial, "Pressed") };
+		Add<XIUIFrameButton>(partial, "Hover", g[0], "Pressed", g[1]);
+		partial.SetActive(true);
+		partial.SendMessage("OnHover", true);
+		Assert.Equal("Hover", Active(g));
 	}
 
 	[Fact]
@@ -254,6 +263,12 @@ public class WidgetTests : SceneTest
 		Assert.True(target.activeSelf && visible.IsVisible);
 		visible.IsVisible = false;
 		Assert.False(target.activeSelf);
+
+		// Set before Awake with no Target: kept, and applied to its own object once loaded.
+		GameObject own = Obj();
+		own.AddComponent<XIUIVisible>().IsVisible = true;
+		own.SetActive(true);
+		Assert.True(own.activeSelf);
 	}
 
 	[Fact]
