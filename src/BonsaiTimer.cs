@@ -116,7 +116,7 @@ public class BonsaiTimer : MonoBehaviour {
 		// remains: floor(0.7*2) = 1, floor(0.4*2) = 0.
 		while (downTime < 2.0f * fallTimeScale) {
 			downTime += Time.deltaTime;
-			time += Time.deltaTime * 2.0f + Time.deltaTime * (fallTimeScale) * Mathf.Floor(RemainingPercent * 2.0f);
+			time += Time.deltaTime * 2.0f + Time.deltaTime * fallTimeScale * Mathf.Floor(RemainingPercent * 2.0f);
 			if (Camera.main != null && Camera.main.gameObject != null) {
 				iTween.ShakePosition(Camera.main.gameObject,
 				                      new Vector3(0.05f, 0.0f), 0.05f);
@@ -154,7 +154,7 @@ public class BonsaiTimer : MonoBehaviour {
 		}
 		speedWhite = Instantiate (speedWhitePrefab)as GameObject;
         SpriteRenderer sp_renderer = speedWhite.GetComponentInChildren<SpriteRenderer>();
-		speedWhite.transform.parent = (NullableSingletonMonoBehaviour<BonSaiGame>.Instance).BackGround.transform;
+		speedWhite.transform.parent = NullableSingletonMonoBehaviour<BonSaiGame>.Instance.BackGround.transform;
         sp_renderer.material.color = new Color(sp_renderer.material.color.r, sp_renderer.material.color.g, sp_renderer.material.color.b, 0.0f);
 		float alpha = 0.0f;
 		// Speed drops 0.1 per frame, not per second. From 3.0 that is 40 frames. Time rewinds

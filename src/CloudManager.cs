@@ -42,14 +42,14 @@ public class CloudManager : MonoBehaviour
 
 	private void UpdateMeter(float remainingPercent)
 	{
-		float heightMeter = (remainingPercent * 100f);//m単位
+		float heightMeter = remainingPercent * 100f;//m単位
 
 		// Height is percent*100. The markers wrap every 4 units: 0.37 gives 37, -37 % 4 = -1, so y
 		// = -1.5*heightScale.
-		MeterRoot.transform.position = new Vector3(0,(float)(-heightMeter % 4 * (1.5f * heightScale)),0);
+		MeterRoot.transform.position = new Vector3(0,-heightMeter % 4 * (1.5f * heightScale),0);
 		if(FrontBg != null)
 		{
-			FrontBg.transform.position = new Vector3(0,(float)(-6 + -heightMeter * (1.5f * heightScale)),0);
+			FrontBg.transform.position = new Vector3(0,-6 + -heightMeter * (1.5f * heightScale),0);
 		}
 		// Labels start at the lower multiple of 4 (37 gives 36). Only multiples of 5 are shown,
 		// e.g. "40km".
@@ -74,7 +74,7 @@ public class CloudManager : MonoBehaviour
 
 	private void recalculateCloudArea(float remainingPercent)
 	{
-		float cloudY = (CloudsRoot.transform.position.y);
+		float cloudY = CloudsRoot.transform.position.y;
 		// Snaps the cloud row to a multiple of 5. C# % keeps the sign, so negative y snaps toward
 		// zero.
 		float baseY = cloudY - cloudY % 5f;
@@ -119,12 +119,12 @@ public class CloudManager : MonoBehaviour
 			// Above 1 the clouds fade out over the next 0.2 (1.1 gives 0.5). Below 0.2 they fade
 			// in (0.1 gives 0.5).
 			float t = (remainingPercent - 1) / 0.2f;
-			SetCloudAlpha(Mathf.Clamp(1 - t,0,1) * 1);	
+			SetCloudAlpha(Mathf.Clamp(1 - t,0,1));	
 		}
 		else if(remainingPercent < 0.2f)
 		{
 			float t = remainingPercent / 0.2f;
-			SetCloudAlpha(Mathf.Clamp(t,0,1) * 1);
+			SetCloudAlpha(Mathf.Clamp(t,0,1));
 		}
 		else
 		{

@@ -107,11 +107,9 @@ public class MultiFreeCutBonsai : MonoBehaviour {
 	void TriggerCutCollider(Collider2D cut_collider) {
 		isTrigger = true;
 
-		float sign = 1.0f;
-		float angle = 0;
-		angle = Vector2.Angle(prevSlashDirection, BonSaiGame.Instance.SlashDirection);
+		float angle = Vector2.Angle(prevSlashDirection, BonSaiGame.Instance.SlashDirection);
 		Vector3 cross = Vector3.Cross(prevSlashDirection, BonSaiGame.Instance.SlashDirection);
-		sign = Mathf.Sign(cross.z);
+		float sign = Mathf.Sign(cross.z);
 		angle *= -sign;
 
 		// Drops slashes within 0.06 s of the last counted one.
@@ -226,10 +224,10 @@ public class MultiFreeCutBonsai : MonoBehaviour {
 	/// </summary>
 	void ValueChangeAlpha(float value)
 	{
-		SpriteRenderer prallelBonsaiSR = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>();
-		Color c = prallelBonsaiSR.color;
+		SpriteRenderer bonsaiRenderer = gameObject.GetComponent<SpriteRenderer>();
+		Color c = bonsaiRenderer.color;
 		c.a = value;
-		((SpriteRenderer)gameObject.GetComponent<SpriteRenderer>()).color = c;
+		bonsaiRenderer.color = c;
 	}
 
 

@@ -77,7 +77,7 @@ public class VideoRecordManager: NullableSingletonMonoBehaviour<VideoRecordManag
 	private void saveVideoSettings(bool force=false)
 	{
 		// Saved as 1/0. Start treats only 1 as on, and a missing key defaults to 0 (off).
-		int videoRecordOnOff = (CurrentVideoSettings.VideoRecordEnable == true) ? 1 : 0;
+		int videoRecordOnOff = CurrentVideoSettings.VideoRecordEnable ? 1 : 0;
 		SingletonMonoBehaviour<PlayerSaveData>.Instance.SaveData (PlayerSaveData.PlayerPrefsKey.Settings_Video_Record_OnOff, videoRecordOnOff,force);
 	}
 
@@ -120,8 +120,6 @@ public class VideoRecordManager: NullableSingletonMonoBehaviour<VideoRecordManag
 			Kamcord.StopRecording();
 
 			recordingEndedAt = Time.time;
-			
-			float duration = recordingEndedAt -  recordingStartedAt;
 			
 			Kamcord.SetVideoTitle(string.Format("TsukiTaka - Lv:{0} Score:{1}", level, score));
 			Kamcord.SetDeveloperMetadata(Kamcord.MetadataType.META_STRING, "Level", level.ToString());
@@ -174,7 +172,7 @@ public class VideoRecordManager: NullableSingletonMonoBehaviour<VideoRecordManag
 		int videoRecordOnOff = SingletonMonoBehaviour<PlayerSaveData>.Instance.GetData(PlayerSaveData.PlayerPrefsKey.Settings_Video_Record_OnOff, 0);
 		CurrentVideoSettings.RecordFeatureAvailable = Kamcord.IsEnabled();
 		// Recording is on only if the stored flag is 1 and Kamcord is enabled.
-		CurrentVideoSettings.VideoRecordEnable = ((videoRecordOnOff == (int)1) && (CurrentVideoSettings.RecordFeatureAvailable == true)) ? true : false;
+		CurrentVideoSettings.VideoRecordEnable = videoRecordOnOff == 1 && CurrentVideoSettings.RecordFeatureAvailable;
 		isVideoRecorded = false;
 		// Caps how long one recording can be.
 		Kamcord.SetMaximumVideoLength(3600);
