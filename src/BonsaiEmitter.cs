@@ -166,13 +166,13 @@ public class BonsaiEmitter : MonoBehaviour
 			// Random x lies in [-2, 2]; Zero keeps the xPos argument.
 			pos.x = Random.Range(-EMMIT_X,EMMIT_X);
 		}
-		GameObject prefab = (GameObject)Instantiate(nowData.bonsaiPrefab,pos,Quaternion.identity);
-		prefab.transform.parent = this.transform;
+		GameObject bonsai = (GameObject)Instantiate(nowData.bonsaiPrefab,pos,Quaternion.identity);
+		bonsai.transform.parent = this.transform;
 
 		if(fallVelocity != null)
 		{
-			// A fixed fallVelocity needs a ParabolaFall on the prefab or one of its children.
-			ParabolaFall pf = prefab.GetComponentInChildren<ParabolaFall>();
+			// A fixed fallVelocity needs a ParabolaFall on the bonsai or one of its children.
+			ParabolaFall pf = bonsai.GetComponentInChildren<ParabolaFall>();
 			pf.RandomStartVelocity = false;
 			pf.StartVelocity = fallVelocity.Value;
 		}

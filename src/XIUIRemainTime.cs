@@ -13,11 +13,11 @@ public class XIUIRemainTime : XIUIData {
 
     public UILabel Target;
 
-    bool is_acticve = false;
+    bool is_active = false;
     LimitTime remainTime;
     public LimitTime RemainTime
     {
-        // Lazily creates a LimitTime. is_acticve turns true only after its DataUpdate fires.
+        // Lazily creates a LimitTime. is_active turns true only after its DataUpdate fires.
         get
         {
             if (remainTime == null) 
@@ -25,7 +25,7 @@ public class XIUIRemainTime : XIUIData {
                 endTimeTriggerFlag = true;
                 remainTime = new LimitTime();
                 remainTime.DataUpdate += () => {
-                    is_acticve = true;
+                    is_active = true;
                 };
             }
             return remainTime;
@@ -35,7 +35,7 @@ public class XIUIRemainTime : XIUIData {
             endTimeTriggerFlag = true;
             this.remainTime = value;
             this.remainTime.DataUpdate += () => {
-					is_acticve = true;
+					is_active = true;
                 };
         }
     }
@@ -51,10 +51,10 @@ public class XIUIRemainTime : XIUIData {
 
     void Update()
     {
-        // is_acticve is set only by a remainTime handler, so remainTime is non-null here.
+        // is_active is set only by a remainTime handler, so remainTime is non-null here.
         // OnEndTime fires every frame while ended, while OnEndTimeTrigger fires once per
         // RemainTime assignment or creation.
-        if (is_acticve && !remainTime.IsActive)
+        if (is_active && !remainTime.IsActive)
         {
             if (OnEndTime != null) OnEndTime();
             if (endTimeTriggerFlag)

@@ -8,13 +8,13 @@ using Logger;
 public class XIUIVisible : XIUIData
 {
     public GameObject Target;
-	bool acive;
+	bool active;
 	void Awake(){
 		if(Target == null){
 			Target = this.gameObject;
 		}
-		// acive defaults to false, so Target starts hidden unless IsVisible was set before Awake.
-		Target.SetActive(acive);
+		// active defaults to false, so Target starts hidden unless IsVisible was set before Awake.
+		Target.SetActive(active);
 	}
 	public bool IsVisible
 	{
@@ -25,8 +25,8 @@ public class XIUIVisible : XIUIData
 
 		set
 		{
-			acive = value;
-			// Before Awake Target may be unset; Awake applies acive then.
+			active = value;
+			// Before Awake Target may be unset; Awake applies active then.
 			if(Target != null) Target.SetActive(value);
 		}
 	}
